@@ -28,7 +28,7 @@ namespace MengerSpongeClipping
         /// <param name="transform"></param>
         /// <returns></returns>
         public static ModelVisual3D CreateTextLabel3D(String text, Brush textColor, bool bDoubleSided,
-            double height, Point3D center, Vector3D over, Vector3D up, Transform3DGroup transform)
+            double height, Point3D center, Vector3D over, Vector3D up, Transform3DGroup transform = null)
         {
             // Make the text.
             TextBlock textBlock = new TextBlock(new Run(text));
