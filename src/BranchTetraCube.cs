@@ -88,8 +88,8 @@ namespace MengerSpongeClipping
                 new Point3D(-1, 2, 1),
 
                 //CubeB
-                new Point3D(-1, -2, 3),
                 new Point3D(-1, 0, 3),
+                new Point3D(-1, 0, 1),
                 new Point3D(1, 0, 3),
                 new Point3D(1, 0, 1),
 

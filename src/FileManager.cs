@@ -23,11 +23,11 @@ namespace MengerSpongeClipping
         public static bool WriteFile(string settings, string fileName, out string errorMsg)
         {
             errorMsg = string.Empty;
-            // The writer is created outside the try, so a bad path or an access error throws to
-            // the caller instead of returning false.
-            using (StreamWriter streamWriter = new StreamWriter(fileName))
+            // The writer is created inside the try, so a bad path or an access error returns false
+            // with its message.
+            try
             {
-                try
+                using (StreamWriter streamWriter = new StreamWriter(fileName))
                 {
                     // The hash is taken over the ASCII bytes. Any non-ASCII character is encoded
                     // as '?', so the hash covers what ASCII produces, not the exact string that is
@@ -39,11 +39,11 @@ namespace MengerSpongeClipping
                     // Write, not WriteLine, is used, so no line break follows the settings and the
                     // reader gets back the same text that was hashed.
                     streamWriter.Write(settings);
-                } catch (Exception ex)
-                {
-                    errorMsg = ex.Message;
-                    return false;
                 }
+            } catch (Exception ex)
+            {
+                errorMsg = ex.Message;
+                return false;
             }
             return true;
         }
@@ -61,8 +61,18 @@ namespace MengerSpongeClipping
             settings = string.Empty;
             errorMsg = string.Empty;
             settingsFileVersion = 1;
-            // A missing file throws to the caller instead of returning false.
-            using (StreamReader streamReader = new StreamReader(fileName))
+            // A missing file returns false with its message.
+            StreamReader streamReader;
+            try
+            {
+                streamReader = new StreamReader(fileName);
+            }
+            catch (Exception ex)
+            {
+                errorMsg = ex.Message;
+                return false;
+            }
+            using (streamReader)
             {
                 string line;
                 int i = 0;

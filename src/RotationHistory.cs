@@ -3,8 +3,8 @@ using System.Windows.Media.Media3D;
 namespace MengerSpongeClipping
 {
     /// <summary>
-    /// One undo step: the cumulative rotation matrix after a rotation, and the translation at that
-    /// time held in the three rotation fields.
+    /// One undo step: the cumulative rotation matrix after a rotation, and the three rotation
+    /// angles at that time.
     /// </summary>
     public class RotationHistory
     {

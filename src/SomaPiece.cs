@@ -20,7 +20,7 @@ namespace MengerSpongeClipping
         public readonly Point3D[] Points;
 
         /// <summary>
-        /// Reset by clearing rotations and restored on undo from the history's translation fields.
+        /// Reset by clearing rotations and restored on undo from the history's rotation fields.
         /// </summary>
         public double rotateX, rotateY, rotateZ; // Axis along which rotation is performed 
         public Matrix3D saveCumulativeRotationMatrix;  // For the rotation.
@@ -217,7 +217,7 @@ namespace MengerSpongeClipping
                     if (!saveCumulativeRotationMatrix.IsIdentity)
                     {  // Save it only if it's not just the identity matrix (not rotated yet)
                         RotationHistory rotationHistory = new
-                            RotationHistory(saveCumulativeRotationMatrix, translateX, translateY, translateZ);
+                            RotationHistory(saveCumulativeRotationMatrix, rotateX, rotateY, rotateZ);
                         previousRotationList.Add(rotationHistory);
                     }
                 }

@@ -168,9 +168,8 @@ namespace MengerSpongeClipping
                 }
                 else
                 {
-                    // The absolute path built above is passed as a relative Uri, and the image
-                    // loads through the Uri, not through the File.Exists check.
-                    background_image_brush[i].ImageSource = new BitmapImage(new Uri(image_file_name, UriKind.Relative));
+                    // The file that was checked loads through an absolute file Uri of its full path.
+                    background_image_brush[i].ImageSource = new BitmapImage(new Uri(System.IO.Path.GetFullPath(image_file_name), UriKind.Absolute));
                     background_diffuse_materials[i] = new DiffuseMaterial(background_image_brush[i]);
 
                     background_models[i] = new GeometryModel3D(background_meshes[i], background_diffuse_materials[i]);

@@ -62,5 +62,16 @@ namespace MengerSpongeClipping.Tests
             Assert.False(FileManager.ReadFile(out _, fileName, out string errorMsg, out _));
             Assert.Equal("Md5 hash mismatch (file is corrupted)", errorMsg);
         }
+
+        [Fact]
+        public void FileErrorsComeBackAsFalseWithAMessage()
+        {
+            string missingFolder = Path.Combine(folder, "missing", "puzzle.txt");
+            Assert.False(FileManager.WriteFile(Line(174), missingFolder, out string writeError));
+            Assert.NotEmpty(writeError);
+
+            Assert.False(FileManager.ReadFile(out _, Path.Combine(folder, "gone.txt"), out string readError, out _));
+            Assert.NotEmpty(readError);
+        }
     }
 }
