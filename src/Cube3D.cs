@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 
@@ -57,11 +58,13 @@ namespace MengerSpongeClipping
         /// <summary>
         /// True when a corner of a lies inside b or on its surface. A point is in b when it falls
         /// within each of the three faces of b that meet at corner 0, seen straight onto that
-        /// face, so b may be turned and moved in any way.
+        /// face, so b may be turned and moved in any way. The points of both cubes are rounded
+        /// with Utility.ToApproxPoint first, so the tiny errors a turn leaves don't put a corner
+        /// that lies on a face of b just outside it.
         /// </summary>
         public static bool CubesIntersect(Cube3D a, Cube3D b)
         {
-            Point3D[] p = b.Points;
+            Point3D[] p = Array.ConvertAll(b.Points, Utility.ToApproxPoint);
             Rectangle3D[] faces = new Rectangle3D[]
             {
                 new Rectangle3D(p[0], p[1], p[3], p[2]),
@@ -69,7 +72,7 @@ namespace MengerSpongeClipping
                 new Rectangle3D(p[0], p[2], p[4], p[6])
             };
 
-            foreach (Point3D corner in a.Points)
+            foreach (Point3D corner in Array.ConvertAll(a.Points, Utility.ToApproxPoint))
             {
                 if (Utility.IsPointOnPlane(corner, faces[0]) && Utility.IsPointOnPlane(corner, faces[1]) &&
                     Utility.IsPointOnPlane(corner, faces[2]))

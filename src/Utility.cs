@@ -378,7 +378,7 @@ namespace MengerSpongeClipping
         /// </summary>
         /// <param name="point"></param>
         /// <returns></returns>
-        static Point3D ToApproxPoint(Point3D point)
+        public static Point3D ToApproxPoint(Point3D point)
         {
             return new Point3D(Math.Round(point.X, 3), Math.Round(point.Y, 3), Math.Round(point.Z, 3));
         }
