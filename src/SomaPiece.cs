@@ -97,6 +97,8 @@ namespace MengerSpongeClipping
                 newX = new Vector3D(points[0].X, points[0].Y, points[0].Z);
                 newY = new Vector3D(points[1].X, points[1].Y, points[1].Z);
                 newZ = new Vector3D(points[2].X, points[2].Y, points[2].Z);
+                // Ctrl+X and Ctrl+Y set no transform below, so the piece keeps where it stands.
+                PieceModel.Transform = new MatrixTransform3D(cumulativeRotationAndTranslation);
            
 
                 if (currentKey == RotationKeys.XrotateKey)
