@@ -209,8 +209,8 @@ namespace MengerSpongeClipping
             // The last argument is the id that collision messages report.
             Cubes[0] = new Cube3D(CubeVerticesA, modelGroup, Colors.Pink, "7a");
             Cubes[1] = new Cube3D(CubeVerticesB, modelGroup, Colors.RosyBrown, "7b");
-            Cubes[2] = new Cube3D(CubeVerticesC, modelGroup, Colors.SeaShell, "7?");
-            Cubes[3] = new Cube3D(CubeVerticesD, modelGroup, Colors.LavenderBlush, "7c");
+            Cubes[2] = new Cube3D(CubeVerticesC, modelGroup, Colors.SeaShell, "7c");
+            Cubes[3] = new Cube3D(CubeVerticesD, modelGroup, Colors.LavenderBlush, "7d");
         }
 
         /// <summary>

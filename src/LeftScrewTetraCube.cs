@@ -136,7 +136,7 @@ namespace MengerSpongeClipping
 	        Cubes[0] = new Cube3D(CubeVerticesA, modelGroup, Colors.Orange, "5a");
 	        Cubes[1] = new Cube3D(CubeVerticesB, modelGroup, Colors.Bisque, "5b");
 	        Cubes[2] = new Cube3D(CubeVerticesC, modelGroup, Colors.Gainsboro, "5c");
-	        Cubes[3] = new Cube3D(CubeVerticesD, modelGroup, Colors.Firebrick, "5f");
+	        Cubes[3] = new Cube3D(CubeVerticesD, modelGroup, Colors.Firebrick, "5d");
 		}
 
         /// <summary>

@@ -162,8 +162,8 @@ namespace MengerSpongeClipping
             Cubes = new Cube3D[4]; 
             Cubes[0] = new Cube3D(CubeVerticesA, modelGroup, Colors.Yellow, "6a");
             Cubes[1] = new Cube3D(CubeVerticesB, modelGroup, Colors.Brown, "6b");
-            Cubes[2] = new Cube3D(CubeVerticesC, modelGroup, Colors.Violet, "6i");
-            Cubes[3] = new Cube3D(CubeVerticesD, modelGroup, Colors.NavajoWhite, "6c");
+            Cubes[2] = new Cube3D(CubeVerticesC, modelGroup, Colors.Violet, "6c");
+            Cubes[3] = new Cube3D(CubeVerticesD, modelGroup, Colors.NavajoWhite, "6d");
         }
 
         /// <summary>
