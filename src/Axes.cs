@@ -47,42 +47,42 @@ namespace MengerSpongeClipping
         {
             if (!axesOn) return;
 
-            MeshGeometry3D meshGeometry3D = new MeshGeometry3D();
+            MeshGeometry3D meshGeometry3DX = new MeshGeometry3D();
 
             // Red X rod with eight sides, running from the origin to Length along +X. The Y and Z
             // rods below follow the same pattern in green and blue.
-            Cylinder.AddSmoothCylinder(meshGeometry3D, new Point3D(0, 0, 0), new Vector3D(Length, 0, 0), Radius, 8);
+            Cylinder.AddSmoothCylinder(meshGeometry3DX, new Point3D(0, 0, 0), new Vector3D(Length, 0, 0), Radius, 8);
 
-            Brush lightBrush = new SolidColorBrush(Colors.Red);
+            Brush lightBrushX = new SolidColorBrush(Colors.Red);
             // Opacity goes on the brush, so the 0.8 passed by BranchTetraCube leaves the rods
             // partly see-through.
-            lightBrush.Opacity = (Opacity);
-            DiffuseMaterial diffuseMaterial = new DiffuseMaterial(lightBrush);
+            lightBrushX.Opacity = Opacity;
+            DiffuseMaterial diffuseMaterialX = new DiffuseMaterial(lightBrushX);
 
-            GeometryModel3D geometryModel3D = new GeometryModel3D(meshGeometry3D, diffuseMaterial);
-            ModelGroup.Children.Add(geometryModel3D);
+            GeometryModel3D geometryModel3DX = new GeometryModel3D(meshGeometry3DX, diffuseMaterialX);
+            ModelGroup.Children.Add(geometryModel3DX);
 
-            MeshGeometry3D MeshGeometry32 = new MeshGeometry3D();
+            MeshGeometry3D meshGeometry3DY = new MeshGeometry3D();
 
-            Cylinder.AddSmoothCylinder(MeshGeometry32, new Point3D(0, 0, 0), new Vector3D(0, Length, 0), Radius, 8);
+            Cylinder.AddSmoothCylinder(meshGeometry3DY, new Point3D(0, 0, 0), new Vector3D(0, Length, 0), Radius, 8);
 
-            Brush lightBrush2 = new SolidColorBrush(Colors.LightGreen);
-            lightBrush2.Opacity = (Opacity);
-            DiffuseMaterial DiffuseMaterial2 = new DiffuseMaterial(lightBrush2);
+            Brush lightBrushY = new SolidColorBrush(Colors.LightGreen);
+            lightBrushY.Opacity = Opacity;
+            DiffuseMaterial diffuseMaterialY = new DiffuseMaterial(lightBrushY);
 
-            GeometryModel3D GeometryModel32 = new GeometryModel3D(MeshGeometry32, DiffuseMaterial2);
-            ModelGroup.Children.Add(GeometryModel32);
+            GeometryModel3D geometryModel3DY = new GeometryModel3D(meshGeometry3DY, diffuseMaterialY);
+            ModelGroup.Children.Add(geometryModel3DY);
 
-            MeshGeometry3D MeshGeometry33 = new MeshGeometry3D();
+            MeshGeometry3D meshGeometry3DZ = new MeshGeometry3D();
 
-            Cylinder.AddSmoothCylinder(MeshGeometry33, new Point3D(0, 0, 0), new Vector3D(0, 0, Length), Radius, 8);
+            Cylinder.AddSmoothCylinder(meshGeometry3DZ, new Point3D(0, 0, 0), new Vector3D(0, 0, Length), Radius, 8);
 
-            Brush lightBrush3 = new SolidColorBrush(Colors.LightBlue);
-            lightBrush3.Opacity = (Opacity);
-            DiffuseMaterial DiffuseMaterial3 = new DiffuseMaterial(lightBrush3);
+            Brush lightBrushZ = new SolidColorBrush(Colors.LightBlue);
+            lightBrushZ.Opacity = Opacity;
+            DiffuseMaterial diffuseMaterialZ = new DiffuseMaterial(lightBrushZ);
 
-            GeometryModel3D GeometryModel33 = new GeometryModel3D(MeshGeometry33, DiffuseMaterial3);
-            ModelGroup.Children.Add(GeometryModel33);
+            GeometryModel3D geometryModel3DZ = new GeometryModel3D(meshGeometry3DZ, diffuseMaterialZ);
+            ModelGroup.Children.Add(geometryModel3DZ);
 
             if (MyGeometryModel != null)
             {
@@ -137,9 +137,9 @@ namespace MengerSpongeClipping
                 }
 
                 // The rods take the same transform as the labels so both stay aligned.
-                geometryModel3D.Transform = MyGeometryModel.Transform;
-                GeometryModel32.Transform = MyGeometryModel.Transform;
-                GeometryModel33.Transform = MyGeometryModel.Transform;
+                geometryModel3DX.Transform = MyGeometryModel.Transform;
+                geometryModel3DY.Transform = MyGeometryModel.Transform;
+                geometryModel3DZ.Transform = MyGeometryModel.Transform;
             }
         }
 
@@ -155,7 +155,7 @@ namespace MengerSpongeClipping
         {
             // Height is fixed at 0.3, whatever TextHeight is. Both vectors lie in the plane of the
             // caption's face; the +X caption takes -Z and +Y.
-            ModelVisual3D textLabel3DModelXminus = TextLabel3D.CreateTextLabel3D(
+            ModelVisual3D textLabel3DModelXplus = TextLabel3D.CreateTextLabel3D(
                 "Face +X",
                 Brushes.Black,
                 doubleSided,
@@ -164,8 +164,8 @@ namespace MengerSpongeClipping
                 new Vector3D(0f, 0f, -1f),
                 new Vector3D(0, 1f, 0));
 
-            textLabel3DModelXminus.Transform = myGeometryModel.Transform;
-            MainViewport.Children.Add(textLabel3DModelXminus);
+            textLabel3DModelXplus.Transform = myGeometryModel.Transform;
+            MainViewport.Children.Add(textLabel3DModelXplus);
 
             ModelVisual3D textLabel3DModelZminus = TextLabel3D.CreateTextLabel3D(
                 "Face -Z",
@@ -179,7 +179,7 @@ namespace MengerSpongeClipping
             textLabel3DModelZminus.Transform = myGeometryModel.Transform;
             MainViewport.Children.Add(textLabel3DModelZminus);
 
-            ModelVisual3D textLabel3DModelXX = TextLabel3D.CreateTextLabel3D(
+            ModelVisual3D textLabel3DModelXminus = TextLabel3D.CreateTextLabel3D(
                 "Face -X",
                 Brushes.Black,
                 doubleSided,
@@ -188,10 +188,10 @@ namespace MengerSpongeClipping
                 new Vector3D(0f, 0f, 1f),
                 new Vector3D(0, 1f, 0));
 
-            textLabel3DModelXX.Transform = myGeometryModel.Transform;
-            MainViewport.Children.Add(textLabel3DModelXX);
+            textLabel3DModelXminus.Transform = myGeometryModel.Transform;
+            MainViewport.Children.Add(textLabel3DModelXminus);
 
-            ModelVisual3D textLabel3DModelz = TextLabel3D.CreateTextLabel3D(
+            ModelVisual3D textLabel3DModelZplus = TextLabel3D.CreateTextLabel3D(
                 "Face +Z",
                 Brushes.Black,
                 doubleSided,
@@ -200,11 +200,11 @@ namespace MengerSpongeClipping
                 new Vector3D(1, 0f, 0f),
                 new Vector3D(0, 1f, 0));
 
-            textLabel3DModelz.Transform = myGeometryModel.Transform;
-            MainViewport.Children.Add(textLabel3DModelz);
+            textLabel3DModelZplus.Transform = myGeometryModel.Transform;
+            MainViewport.Children.Add(textLabel3DModelZplus);
 
             // The ±Y captions lie in the XZ plane, so their second vector is -X rather than +Y.
-            ModelVisual3D textLabel3DModelYminus = TextLabel3D.CreateTextLabel3D(
+            ModelVisual3D textLabel3DModelYplus = TextLabel3D.CreateTextLabel3D(
                 "Face +Y",
                 Brushes.Black,
                 doubleSided,
@@ -213,10 +213,10 @@ namespace MengerSpongeClipping
                 new Vector3D(0f, 0f, -1f),
                 new Vector3D(-1, 0f, 0f));
 
-            textLabel3DModelYminus.Transform = myGeometryModel.Transform;
-            MainViewport.Children.Add(textLabel3DModelYminus);
+            textLabel3DModelYplus.Transform = myGeometryModel.Transform;
+            MainViewport.Children.Add(textLabel3DModelYplus);
 
-            ModelVisual3D textLabel3DModelYY = TextLabel3D.CreateTextLabel3D(
+            ModelVisual3D textLabel3DModelYminus = TextLabel3D.CreateTextLabel3D(
                 "Face -Y",
                 Brushes.Black,
                 doubleSided,
@@ -225,8 +225,8 @@ namespace MengerSpongeClipping
                 new Vector3D(0f, 0f, 1f),
                 new Vector3D(-1, 0f, 0f));
 
-            textLabel3DModelYY.Transform = myGeometryModel.Transform;
-            MainViewport.Children.Add(textLabel3DModelYY);
+            textLabel3DModelYminus.Transform = myGeometryModel.Transform;
+            MainViewport.Children.Add(textLabel3DModelYminus);
         }
     }
 }
