@@ -199,9 +199,8 @@ namespace MengerSpongeClipping
             // to point 2. Those two points must be opposite corners, or the quad is not covered.
             for (int index = 0; index < MyPoints.Length; index += 4)
             {
-                int ii = index;
-                Utility.AddTriangle(Mesh, MyPoints[ii], MyPoints[ii + 2], MyPoints[ii + 1]);// clockwise when viewed from outside the shape
-                Utility.AddTriangle(Mesh, MyPoints[ii + 3], MyPoints[ii + 1], MyPoints[ii + 2]);
+                Utility.AddTriangle(Mesh, MyPoints[index], MyPoints[index + 2], MyPoints[index + 1]);// clockwise when viewed from outside the shape
+                Utility.AddTriangle(Mesh, MyPoints[index + 3], MyPoints[index + 1], MyPoints[index + 2]);
             }
 
             // cubes
@@ -235,7 +234,7 @@ namespace MengerSpongeClipping
                 // 11 alone takes an upper-case letter: 11 + 65 gives "7L".
                 string label = string.Format("{0}{1}", Id, (char)(iFace == 11 ? index / 4 + 65 : index / 4 + 97));
 
-                Model3D textLabel3DModelZMinus = TextLabel3D.CreateTextLabelModel3D(
+                Model3D textModel = TextLabel3D.CreateTextLabelModel3D(
                     label,
                     Brushes.Black,
                     doubleSided,
@@ -244,8 +243,8 @@ namespace MengerSpongeClipping
                     labelVectors[corres[iFace]],
                     upVectors[corres[iFace]]);
 
-                textLabel3DModelZMinus.Transform = PieceModel.Transform;
-                ModelGroup.Children.Add(textLabel3DModelZMinus);
+                textModel.Transform = PieceModel.Transform;
+                ModelGroup.Children.Add(textModel);
             }
         }
 

@@ -229,10 +229,8 @@ namespace MengerSpongeClipping
             // Two triangles per quad; the step of 4 assumes MyPoints.Length is a multiple of 4.
             for (int i = 0; i < MyPoints.Length; i += 4) // Create the sides
             {
-                int j = i;
-
-                Utility.AddTriangle(Mesh, MyPoints[j], MyPoints[j + 2], MyPoints[j + 1]);
-                Utility.AddTriangle(Mesh, MyPoints[j + 3], MyPoints[j + 1], MyPoints[j + 2]);
+                Utility.AddTriangle(Mesh, MyPoints[i], MyPoints[i + 2], MyPoints[i + 1]);
+                Utility.AddTriangle(Mesh, MyPoints[i + 3], MyPoints[i + 1], MyPoints[i + 2]);
             }
 
             // The names combine Id and a letter, giving "2a" to "2d", so cubes of different pieces
@@ -248,8 +246,8 @@ namespace MengerSpongeClipping
         {
             // Labels take the model's transform, so nothing is drawn before the model exists.
             if (PieceModel == null) return;
-            bool outlined = false;
-            double squareThickness = 0.4;
+            bool doubleSided = false;
+            double textHeight = 0.4;
             // One entry per quad of MyPoints (18), choosing the label orientation for that face.
             // Adding or removing a quad without updating this array makes the indexing go wrong.
             int[] mapping = new int[] { 0, 0, 0, 0, 1, 1, 2, 2, 2, 2, 3, 3, 4, 4, 4, 5, 5, 5 };
@@ -263,7 +261,7 @@ namespace MengerSpongeClipping
                 string labelText = $"{Id}" + (char)(j == 11 ? (i / 4 + 65) : (i / 4 + 97));
 
                 var textModel = TextLabel3D.CreateTextLabelModel3D(
-                    labelText, Brushes.White, outlined, squareThickness,
+                    labelText, Brushes.White, doubleSided, textHeight,
                     Center(pointsOnSide.ToArray(), labelText), labelVectors[mapping[j]], upVectors[mapping[j]]);
                 // Sharing the piece's transform keeps the labels on their faces while the piece
                 // rotates and moves.
@@ -279,18 +277,17 @@ namespace MengerSpongeClipping
         /// </summary>
         private Point3D Center(Point3D[] points, string text)
         {
-            double small = Tiny;
             double cx = (points[0].X + points[1].X + points[2].X + points[3].X) / 4;
             double cy = (points[0].Y + points[1].Y + points[2].Y + points[3].Y) / 4;
             double cz = (points[0].Z + points[1].Z + points[2].Z + points[3].Z) / 4;
-            Point3D lostTwitsPoint = new Point3D(cx >= 0 ? cx + small : cx - small, cy >= 0 ? cy + small : cy - small, cz >= 0 ? cz + small : cz - small);
+            Point3D center = new Point3D(cx >= 0 ? cx + Tiny : cx - Tiny, cy >= 0 ? cy + Tiny : cy - Tiny, cz >= 0 ? cz + Tiny : cz - Tiny);
             // Face "2f" is the quad at x = -1, whose outward side is +X. The sign rule would push
             // it to -1.05, behind the face, so X is forced to -0.95.
             if (text.Equals($"{Id}f"))   
             {
-                lostTwitsPoint.X = cx + small; 
+                center.X = cx + Tiny; 
             }
-            return lostTwitsPoint; // Center, pushed slightly outward
+            return center; // Center, pushed slightly outward
         }
 
         /// <summary>

@@ -183,10 +183,8 @@ namespace MengerSpongeClipping
             // Two triangles per quad; requires a point count divisible by 4.
             for (int i = 0; i < MyPoints.Length; i += 4) // Create the sides
             {
-                int j = i;
-
-                Utility.AddTriangle(Mesh, MyPoints[j], MyPoints[j + 2], MyPoints[j + 1]);
-                Utility.AddTriangle(Mesh, MyPoints[j + 3], MyPoints[j + 1], MyPoints[j + 2]);
+                Utility.AddTriangle(Mesh, MyPoints[i], MyPoints[i + 2], MyPoints[i + 1]);
+                Utility.AddTriangle(Mesh, MyPoints[i + 3], MyPoints[i + 1], MyPoints[i + 2]);
             }
 
             // Names run "1a" to "1c" from Id.
@@ -200,8 +198,8 @@ namespace MengerSpongeClipping
         {
             // Labels copy the model's transform, so they need the model to exist.
             if (PieceModel == null) return;
-            bool outlined = false;
-            double squareThickness = 0.4;
+            bool doubleSided = false;
+            double textHeight = 0.4;
             // 14 entries, one per quad, choosing each face's label orientation.
             int[] mapping = new int[] { 0, 0, 0, 1, 1, 2, 2, 2, 3, 3, 4, 4, 5, 5 };
 
@@ -213,7 +211,7 @@ namespace MengerSpongeClipping
                 string labelText = $"{Id}" + (char)(j == 11 ? (i / 4 + 65) : (i / 4 + 97));
 
                 var textModel = TextLabel3D.CreateTextLabelModel3D(
-                    labelText, Brushes.White, outlined, squareThickness,
+                    labelText, Brushes.White, doubleSided, textHeight,
                     Center(pointsOnSide.ToArray()), labelVectors[mapping[j]], upVectors[mapping[j]]);
                 // Labels follow the piece's rotation and translation.
                 textModel.Transform = PieceModel.Transform;
@@ -227,12 +225,11 @@ namespace MengerSpongeClipping
         /// </summary>
         private Point3D Center(Point3D[] points)
         {
-            double small = Tiny;
             double cx = (points[0].X + points[1].X + points[2].X + points[3].X) / 4;
             double cy = (points[0].Y + points[1].Y + points[2].Y + points[3].Y) / 4;
             double cz = (points[0].Z + points[1].Z + points[2].Z + points[3].Z) / 4;
-            Point3D lostTwitsPoint = new Point3D(cx >= 0 ? cx + small : cx - small, cy >= 0 ? cy + small : cy - small, cz >= 0 ? cz + small : cz - small);
-            return lostTwitsPoint; // Center, pushed slightly outward
+            Point3D center = new Point3D(cx >= 0 ? cx + Tiny : cx - Tiny, cy >= 0 ? cy + Tiny : cy - Tiny, cz >= 0 ? cz + Tiny : cz - Tiny);
+            return center; // Center, pushed slightly outward
         }
 
         /// <summary>

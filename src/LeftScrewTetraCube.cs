@@ -117,15 +117,13 @@ namespace MengerSpongeClipping
 
             // create the mesh
 			Mesh = new MeshGeometry3D();
-            int j;
             for (int i = 0; i < MyPoints.Length; i += 4)
             {
-                j = i;
                 // Each face is split into two triangles, (0,2,1) and (3,1,2). Their winding sets
                 // which side is the front, so reordering a face's points or these indices flips
                 // that face.
-                Utility.AddTriangle(Mesh, MyPoints[j],     MyPoints[j + 2], MyPoints[j + 1]);
-                Utility.AddTriangle(Mesh, MyPoints[j + 3], MyPoints[j + 1], MyPoints[j + 2]);
+                Utility.AddTriangle(Mesh, MyPoints[i],     MyPoints[i + 2], MyPoints[i + 1]);
+                Utility.AddTriangle(Mesh, MyPoints[i + 3], MyPoints[i + 1], MyPoints[i + 2]);
 
             }
 
@@ -149,9 +147,9 @@ namespace MengerSpongeClipping
             if (PieceModel == null) return;
 
             // label direction index for each face
-            int[] face = {0, 0, 0, 1, 1, 1, 2, 2, 2, 3, 3, 3, 4, 4, 4, 5, 5, 5};
+            int[] mapping = {0, 0, 0, 1, 1, 1, 2, 2, 2, 3, 3, 3, 4, 4, 4, 5, 5, 5};
 
-            const bool doFacingCamera = false;  // so theTextLabel does not face up
+            const bool doubleSided = false;
             const double textScale = 0.4;
 
             // draw a label for each face of this piece
@@ -162,8 +160,8 @@ namespace MengerSpongeClipping
                 // faces, and face 11 alone gets uppercase, since 11 + 65 is 'L'.
                 var label = String.Format("{0}{1}",  Id, (char)(faceIndex==11 ? i/4 + 65 : i/4 + 97));
                 var model = TextLabel3D.CreateTextLabelModel3D(label,   // e.g., "5a", "5b" etc
-                        Brushes.Black, doFacingCamera, textScale, Center(cubePoints.ToArray(), label), 
-                                        labelVectors[face[faceIndex]], upVectors[face[faceIndex]]);
+                        Brushes.Black, doubleSided, textScale, Center(cubePoints.ToArray(), label), 
+                                        labelVectors[mapping[faceIndex]], upVectors[mapping[faceIndex]]);
                 // Labels get the piece's current transform so they appear where the piece is now
                 // drawn. They are not updated by later transforms of PieceModel.
                 model.Transform = PieceModel.Transform;
@@ -177,16 +175,15 @@ namespace MengerSpongeClipping
         /// </summary>
         private Point3D Center(Point3D[] points, string text)
         {
-            const double kludge = Tiny;
             double x = (points[0].X + points[1].X + points[2].X + points[3].X) / 4;
             double y = (points[0].Y + points[1].Y + points[2].Y + points[3].Y) / 4;
             double z = (points[0].Z + points[1].Z + points[2].Z + points[3].Z) / 4;
             // Each coordinate is pushed Tiny further from the origin so the label sits just off
             // the face instead of in its plane. Zero counts as positive. For face 0 the average is
             // (-2, -1, 1), giving (-2.05, -1.05, 1.05).
-            Point3D center = new Point3D(x >= 0 ? x + kludge : x - kludge, 
-                                         y >= 0 ? y + kludge : y - kludge, 
-                                         z >= 0 ? z + kludge : z - kludge);
+            Point3D center = new Point3D(x >= 0 ? x + Tiny : x - Tiny, 
+                                         y >= 0 ? y + Tiny : y - Tiny, 
+                                         z >= 0 ? z + Tiny : z - Tiny);
             // "5r" is the label of the last face, which lies in the plane y = 0. Its center (0, 0,
             // 2) is pushed to (0.05, 0.05, 2.05), and flipping Y moves it to -0.05.
             if (text.Equals("5r"))

@@ -150,9 +150,8 @@ namespace MengerSpongeClipping
 
             // Each face of four points gives two triangles, (0,2,1) and (3,1,2); this winding sets
             // which side faces out.
-            for (int p = 0; p < MyPoints.Length; p += 4)
+            for (int i = 0; i < MyPoints.Length; i += 4)
             {
-                int i = p;
                 Utility.AddTriangle(Mesh, MyPoints[i], MyPoints[i + 2], MyPoints[i + 1]);
                 Utility.AddTriangle(Mesh, MyPoints[i + 3], MyPoints[i + 1], MyPoints[i + 2]);
             }
@@ -175,11 +174,11 @@ namespace MengerSpongeClipping
             if (PieceModel == null)
                 return;
 
-            bool outline = false;
-            double thickness = 0.4;
+            bool doubleSided = false;
+            double textHeight = 0.4;
             
             // Add label text for every face of array to each axis
-            int[] label = new int[] {0, 0, 0, // ABC, A is Bottom
+            int[] mapping = new int[] {0, 0, 0, // ABC, A is Bottom
                                      1, 1, 1, 
                                      2, 2, 2, 
                                      3, 3, 3,
@@ -196,20 +195,20 @@ namespace MengerSpongeClipping
                 // ABCD (See CubeOrigami.cs)
                 string text = String.Format("{0}{1}", 
                     Id, 
-                    (char)(index == 11 ? (UInt16)(j / 4 + 65) : (UInt16)(j / 4 + 97))); // Face label 11 is uppercase, the others are lowercase.
+                    (char)(index == 11 ? j / 4 + 65 : j / 4 + 97)); // Face label 11 is uppercase, the others are lowercase.
                 // The label table maps 18 faces to six orientations, three faces each.
-                Model3D countText = TextLabel3D.CreateTextLabelModel3D(
+                Model3D textModel = TextLabel3D.CreateTextLabelModel3D(
                     text,
                     Brushes.White, 
-                    outline, 
-                    thickness, 
+                    doubleSided, 
+                    textHeight, 
                     Center(points.ToArray(), text),
-                    labelVectors[label[index]],
-                    upVectors[label[index]]);
+                    labelVectors[mapping[index]],
+                    upVectors[mapping[index]]);
                 // Each label copies the piece transform so it moves with the piece; a transform
                 // applied later does not reach it.
-                countText.Transform = PieceModel.Transform;
-                ModelGroup.Children.Add(countText);
+                textModel.Transform = PieceModel.Transform;
+                ModelGroup.Children.Add(textModel);
             }
         }
 
@@ -219,22 +218,21 @@ namespace MengerSpongeClipping
         /// </summary>
         private Point3D Center(Point3D[] points, string text)
         {
-            double tiny = Tiny;
             double x = (points[0].X + points[1].X + points[2].X + points[3].X) / 4.0;
             double y = (points[0].Y + points[1].Y + points[2].Y + points[3].Y) / 4.0;
             double z = (points[0].Z + points[1].Z + points[2].Z + points[3].Z) / 4.0;
 
             // This prevents the text from overlapping and protruding thought the other side of the face it's written on.
-            Point3D cube = new Point3D(
-                x >= 0 ? x + tiny : x - tiny, 
-                y >  0 ? y + tiny : y - tiny, 
-                z >= 0 ? z + tiny : z - tiny);
+            Point3D center = new Point3D(
+                x >= 0 ? x + Tiny : x - Tiny, 
+                y >  0 ? y + Tiny : y - Tiny, 
+                z >= 0 ? z + Tiny : z - Tiny);
             // Forces a positive Y for the label named "6o".
             if (text.Equals("6o"))
             {
-                cube.Y = Math.Abs(cube.Y);
+                center.Y = Math.Abs(center.Y);
             }
-            return cube;
+            return center;
         }
 
         // Note: Test Cube against the original points of C not Cube's C.

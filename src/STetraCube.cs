@@ -134,8 +134,8 @@ namespace MengerSpongeClipping
         };
 
         /// <summary>
-        /// Text direction per label group. Entries are picked through okok in DrawFaceLabels, not
-        /// by quad index.
+        /// Text direction per label group. Entries are picked through mapping in DrawFaceLabels,
+        /// not by quad index.
         /// </summary>
         private static Vector3D[] labelVectors = 
         {
@@ -148,7 +148,7 @@ namespace MengerSpongeClipping
         };
 
         /// <summary>
-        /// Up direction per label group, indexed by okok in parallel with labelVectors, so both
+        /// Up direction per label group, indexed by mapping in parallel with labelVectors, so both
         /// arrays need the same length.
         /// </summary>
         private static Vector3D[] upVectors =
@@ -232,12 +232,10 @@ namespace MengerSpongeClipping
             Mesh = new MeshGeometry3D();
             for (int i = 0; i < MyPoints.Length; i += 4)
             {
-                var baseIndex = i;
-
                 // Splits quad corners p0..p3 into triangles (p0, p2, p1) and (p3, p1, p2).
                 // Swapping indices flips the winding and so which side of the face is visible.
-                Utility.AddTriangle(Mesh, MyPoints[baseIndex], MyPoints[baseIndex + 2], MyPoints[baseIndex + 1]);
-                Utility.AddTriangle(Mesh, MyPoints[baseIndex + 3], MyPoints[baseIndex + 1], MyPoints[baseIndex + 2]);
+                Utility.AddTriangle(Mesh, MyPoints[i], MyPoints[i + 2], MyPoints[i + 1]);
+                Utility.AddTriangle(Mesh, MyPoints[i + 3], MyPoints[i + 1], MyPoints[i + 2]);
             }
 
             ///////////////////////////////////////////////////////
@@ -268,12 +266,12 @@ namespace MengerSpongeClipping
             // Labels copy PieceModel.Transform, so nothing is drawn before the model exists.
             if (PieceModel == null) return;
 
-            var mirror = false;
+            var doubleSided = false;
             var size = 0.4;
 
             // Maps each of the 18 quads to an index into labelVectors and upVectors. Its length
-            // must match the quad count, or okok[i / 4] runs out of range.
-            int[] okok = { 0, 0, 0, 0, 1, 1, 2, 2, 2, 2, 3, 3, 4, 4, 4, 5, 5, 5 };
+            // must match the quad count, or mapping[i / 4] runs out of range.
+            int[] mapping = { 0, 0, 0, 0, 1, 1, 2, 2, 2, 2, 3, 3, 4, 4, 4, 5, 5, 5 };
 
             for (var i = 0; i < MyPoints.Length; i += 4)
             {
@@ -281,8 +279,8 @@ namespace MengerSpongeClipping
                 // Quad k gets Id plus letter 'a' + k, except quad 11, which gets uppercase 'L'.
                 // Labels run from "4a" to "4r".
                 var labelText = string.Format("{0}{1}", Id, (char)((i / 4) == 11 ? i / 4 + 'A' : i / 4 + 'a'));
-                var model = TextLabel3D.CreateTextLabelModel3D(labelText, Brushes.White, mirror, size,
-                    Center(labelPoints.ToArray(), labelText), labelVectors[okok[i / 4]], upVectors[okok[i / 4]]);
+                var model = TextLabel3D.CreateTextLabelModel3D(labelText, Brushes.White, doubleSided, size,
+                    Center(labelPoints.ToArray(), labelText), labelVectors[mapping[i / 4]], upVectors[mapping[i / 4]]);
 
                 // Labels take the piece's current transform once; later transform changes do not
                 // reach labels already added.
@@ -298,13 +296,11 @@ namespace MengerSpongeClipping
         /// </summary>
         private Point3D Center(Point3D[] points, string text)
         {
-            var tiny = Tiny;
-
             var x = (points[0].X + points[1].X + points[2].X + points[3].X) / 4;
             var y = (points[0].Y + points[1].Y + points[2].Y + points[3].Y) / 4;
             var z = (points[0].Z + points[1].Z + points[2].Z + points[3].Z) / 4;
-            var middlePoint = new Point3D((x >= 0 ? (x + tiny) : (x - tiny)), (y >= 0 ? (y + tiny) : (y - tiny)),
-                (z >= 0 ? (z + tiny) : (z - tiny)));
+            var middlePoint = new Point3D((x >= 0 ? (x + Tiny) : (x - Tiny)), (y >= 0 ? (y + Tiny) : (y - Tiny)),
+                (z >= 0 ? (z + Tiny) : (z - Tiny)));
 
             // "4r" is quad 17, whose centre has y = 0. The shift gives +0.05 and this flip turns
             // it into -0.05.

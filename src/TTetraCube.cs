@@ -129,7 +129,7 @@ namespace MengerSpongeClipping
         };
 
         /// <summary>
-        /// Text direction per label group, picked through okok in DrawFaceLabels.
+        /// Text direction per label group, picked through mapping in DrawFaceLabels.
         /// </summary>
         private static Vector3D[] labelVectors = 
         {
@@ -222,12 +222,10 @@ namespace MengerSpongeClipping
             Mesh = new MeshGeometry3D();
             for (int i = 0; i < MyPoints.Length; i += 4)
             {
-                var baseIndex = i;
-
                 // The corner order sets the triangle winding and therefore which side of the face
                 // is visible.
-                Utility.AddTriangle(Mesh, MyPoints[baseIndex], MyPoints[baseIndex + 2], MyPoints[baseIndex + 1]);
-                Utility.AddTriangle(Mesh, MyPoints[baseIndex + 3], MyPoints[baseIndex + 1], MyPoints[baseIndex + 2]);
+                Utility.AddTriangle(Mesh, MyPoints[i], MyPoints[i + 2], MyPoints[i + 1]);
+                Utility.AddTriangle(Mesh, MyPoints[i + 3], MyPoints[i + 1], MyPoints[i + 2]);
             }
 
             ///////////////////////////////////////////////////////
@@ -254,12 +252,12 @@ namespace MengerSpongeClipping
             // Without a model there is no transform to copy onto the labels.
             if (PieceModel == null) return;
 
-            var mirror = false;
+            var doubleSided = false;
             var size = 0.4;
 
             // Maps each of the 18 quads to a direction pair. Its length must equal MyPoints.Length
             // / 4.
-            int[] okok = { 0, 0, 0, 0, 1, 1, 2, 2, 2, 2, 3, 3, 4, 4, 4, 5, 5, 5 };
+            int[] mapping = { 0, 0, 0, 0, 1, 1, 2, 2, 2, 2, 3, 3, 4, 4, 4, 5, 5, 5 };
 
             for (var i = 0; i < MyPoints.Length; i += 4)
             {
@@ -267,8 +265,8 @@ namespace MengerSpongeClipping
                 // Quad 11 gets uppercase 'L' and the other quads get lowercase 'a' to 'r', giving
                 // labels "3a" to "3r".
                 var labelText = string.Format("{0}{1}", Id, (char)((i / 4) == 11 ? i / 4 + 'A' : i / 4 + 'a'));
-                var model = TextLabel3D.CreateTextLabelModel3D(labelText, Brushes.DarkBlue, mirror, size,
-                    Center(labelPoints.ToArray()), labelVectors[okok[i / 4]], upVectors[okok[i/4]]);
+                var model = TextLabel3D.CreateTextLabelModel3D(labelText, Brushes.DarkBlue, doubleSided, size,
+                    Center(labelPoints.ToArray()), labelVectors[mapping[i / 4]], upVectors[mapping[i/4]]);
 
                 // The transform is copied at creation time and later changes do not follow.
                 model.Transform = PieceModel.Transform;
@@ -282,13 +280,11 @@ namespace MengerSpongeClipping
         /// </summary>
         private Point3D Center(Point3D[] points)
         {
-            var tiny = Tiny;
-
             var x = (points[0].X + points[1].X + points[2].X + points[3].X) / 4;
             var y = (points[0].Y + points[1].Y + points[2].Y + points[3].Y) / 4;
             var z = (points[0].Z + points[1].Z + points[2].Z + points[3].Z) / 4;
-            var middlePoint = new Point3D((x >= 0 ? (x + tiny) : (x - tiny)), (y >= 0 ? (y + tiny) : (y - tiny)),
-                (z >= 0 ? (z + tiny) : (z - tiny)));
+            var middlePoint = new Point3D((x >= 0 ? (x + Tiny) : (x - Tiny)), (y >= 0 ? (y + Tiny) : (y - Tiny)),
+                (z >= 0 ? (z + Tiny) : (z - Tiny)));
             return middlePoint;
         }
 
