@@ -129,18 +129,17 @@ namespace MengerSpongeClipping
                             // is never stored.
                             if (previousRotationList.Count == 1)
                             {
-                                BtnClearRotations_Click();
+                                ClearRotations();
                             }
                             else
                             {
-                                RotationHistory[] temp = previousRotationList.ToArray();
                                 // The last entry is the current state, so the entry before it is
                                 // restored and then the last one is dropped.
                                 int i = (previousRotationList.Count - 2);
-                                saveCumulativeRotationMatrix = temp[i].Matrix;
-                                rotateX = temp[i].Xrotation;
-                                rotateY = temp[i].Yrotation;
-                                rotateZ = temp[i].Zrotation;
+                                saveCumulativeRotationMatrix = previousRotationList[i].Matrix;
+                                rotateX = previousRotationList[i].Xrotation;
+                                rotateY = previousRotationList[i].Yrotation;
+                                rotateZ = previousRotationList[i].Zrotation;
                                 previousRotationList.RemoveAt(previousRotationList.Count - 1);
                             }
                         }
@@ -185,9 +184,9 @@ namespace MengerSpongeClipping
                     };
 
                     // First use the old cumulative matrix so when it animates the piece first symbolically de-rotates and then re-rotates to the new position.
-                    MatrixTransform3D MatrixTransform3d = new MatrixTransform3D();
-                    MatrixTransform3d.Matrix = saveCumulativeRotationMatrix;
-                    t.Children.Add(MatrixTransform3d);
+                    MatrixTransform3D matrixTransform3d = new MatrixTransform3D();
+                    matrixTransform3d.Matrix = saveCumulativeRotationMatrix;
+                    t.Children.Add(matrixTransform3d);
 
                     // Rotation works here in this order: first de-rotation, then the new rotation, followed by saved translation matrix.
                     RotateTransform3D rotation = new RotateTransform3D();
@@ -270,7 +269,7 @@ namespace MengerSpongeClipping
         /// Clears all rotation and undo history but keeps the translation, so the piece stays where
         /// it is.
         /// </summary>
-        private void BtnClearRotations_Click()
+        private void ClearRotations()
         {
             rotateX = 0;
             rotateY = 0;
