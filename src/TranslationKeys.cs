@@ -34,7 +34,7 @@ namespace MengerSpongeClipping
                     currentShift = true;
                     // With add and Shift together the value decreases, so the bound tested is the
                     // lower one, -20.
-                    if (add && translate > -20 || !add && translate < 20)
+                    if (add && translate > -Utility.BoxSize || !add && translate < Utility.BoxSize)
                     {
                         // Translate Fine
                         if (add)
@@ -49,7 +49,7 @@ namespace MengerSpongeClipping
                     currentShift = false;
                     // The bound is tested before stepping, so the value can pass it by up to one
                     // increment. For example, 19.5 plus 1 becomes 20.5.
-                    if (!add && translate > -20 || add && translate < 20)
+                    if (!add && translate > -Utility.BoxSize || add && translate < Utility.BoxSize)
                     {
                         // Translate Fine
                         if (add)
@@ -64,7 +64,7 @@ namespace MengerSpongeClipping
             {
                 currentShift = true;
                 // Same as the Ctrl+Shift case, using the coarse increment instead.
-                if (add && translate > -20 || !add && translate < 20)
+                if (add && translate > -Utility.BoxSize || !add && translate < Utility.BoxSize)
                 {
                     // Translate Coarse
                     if (add)
@@ -78,7 +78,7 @@ namespace MengerSpongeClipping
             {
                 currentShift = false;
                 // Out of range in the current direction only beeps and leaves translate unchanged.
-                if (!add && translate > -20 || add && translate < 20)
+                if (!add && translate > -Utility.BoxSize || add && translate < Utility.BoxSize)
                 {
                     // Translate Coarse
                     if (add)

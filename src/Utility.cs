@@ -45,21 +45,21 @@ namespace MengerSpongeClipping
             double heightLabel = 2.0;
             // Six faces of a 40-unit room centred on the origin, two triangles per face, so face i
             // uses points i*6 to i*6+5. The order of faces here must match image_file_names,
-            // diection_labels, text_points, text_over and text_up.
+            // direction_labels, text_points, text_over and text_up.
             Point3D[] background_points = new Point3D[]
             {
-                new Point3D(-20,20,20),     new Point3D(-20,-20,20),    new Point3D(-20,-20,-20),   //North
-                new Point3D(-20,20,20),     new Point3D(-20,-20,-20),   new Point3D(-20,20,-20),
-                new Point3D(-20,-20,20),    new Point3D(20,-20, 20),    new Point3D(20,-20,-20),    //Floor
-                new Point3D(-20,-20,20),    new Point3D(20,-20,-20),    new Point3D(-20,-20,-20),
-                new Point3D(-20,20,-20),    new Point3D(-20,-20,-20),   new Point3D(20,-20,-20),    //West
-                new Point3D(-20,20,-20),    new Point3D(20,-20,-20),    new Point3D(20,20,-20),
-                new Point3D(20,20,20),      new Point3D(20,-20,20),     new Point3D(-20,-20,20),    //East
-                new Point3D(20,20,20),      new Point3D(-20,-20,20),    new Point3D(-20,20,20),
-                new Point3D(20,20,20),      new Point3D(20,-20,-20),    new Point3D(20,-20,20),     //South
-                new Point3D(20,20,20),      new Point3D(20,20,-20),     new Point3D(20,-20,-20),
-                new Point3D(-20,20,20),     new Point3D(20,20,-20),     new Point3D(20,20,20),      //Ceiling
-                new Point3D(-20,20,20),     new Point3D(-20,20,-20),    new Point3D(20,20,-20)
+                new Point3D(-BoxSize, BoxSize, BoxSize),    new Point3D(-BoxSize, -BoxSize, BoxSize),   new Point3D(-BoxSize, -BoxSize, -BoxSize),  //North
+                new Point3D(-BoxSize, BoxSize, BoxSize),    new Point3D(-BoxSize, -BoxSize, -BoxSize),  new Point3D(-BoxSize, BoxSize, -BoxSize),
+                new Point3D(-BoxSize, -BoxSize, BoxSize),   new Point3D(BoxSize, -BoxSize, BoxSize),    new Point3D(BoxSize, -BoxSize, -BoxSize),   //Floor
+                new Point3D(-BoxSize, -BoxSize, BoxSize),   new Point3D(BoxSize, -BoxSize, -BoxSize),   new Point3D(-BoxSize, -BoxSize, -BoxSize),
+                new Point3D(-BoxSize, BoxSize, -BoxSize),   new Point3D(-BoxSize, -BoxSize, -BoxSize),  new Point3D(BoxSize, -BoxSize, -BoxSize),   //West
+                new Point3D(-BoxSize, BoxSize, -BoxSize),   new Point3D(BoxSize, -BoxSize, -BoxSize),   new Point3D(BoxSize, BoxSize, -BoxSize),
+                new Point3D(BoxSize, BoxSize, BoxSize),     new Point3D(BoxSize, -BoxSize, BoxSize),    new Point3D(-BoxSize, -BoxSize, BoxSize),   //East
+                new Point3D(BoxSize, BoxSize, BoxSize),     new Point3D(-BoxSize, -BoxSize, BoxSize),   new Point3D(-BoxSize, BoxSize, BoxSize),
+                new Point3D(BoxSize, BoxSize, BoxSize),     new Point3D(BoxSize, -BoxSize, -BoxSize),   new Point3D(BoxSize, -BoxSize, BoxSize),    //South
+                new Point3D(BoxSize, BoxSize, BoxSize),     new Point3D(BoxSize, BoxSize, -BoxSize),    new Point3D(BoxSize, -BoxSize, -BoxSize),
+                new Point3D(-BoxSize, BoxSize, BoxSize),    new Point3D(BoxSize, BoxSize, -BoxSize),    new Point3D(BoxSize, BoxSize, BoxSize),     //Ceiling
+                new Point3D(-BoxSize, BoxSize, BoxSize),    new Point3D(-BoxSize, BoxSize, -BoxSize),   new Point3D(BoxSize, BoxSize, -BoxSize)
             };
 
             GeometryModel3D[] background_models = new GeometryModel3D[6];
@@ -76,7 +76,7 @@ namespace MengerSpongeClipping
                 "wallPanelWoodGrain1.jpg", //South
                 "clouds.jpg"               //Ceiling
             };
-            string[] diection_labels = new string[]
+            string[] direction_labels = new string[]
             {
                 "North",
                 "Floor",
@@ -176,7 +176,7 @@ namespace MengerSpongeClipping
                 }
 
                 Model3D text_label = TextLabel3D.CreateTextLabelModel3D(
-                    text: diection_labels[i], textColor: Brushes.Black, bDoubleSided: true,
+                    text: direction_labels[i], textColor: Brushes.Black, bDoubleSided: true,
                     height: heightLabel, center: text_points[i], over: text_over[i], up: text_up[i]);
 
                 // Each wall is added to the group together with its own label, one pair per face.
@@ -261,7 +261,7 @@ namespace MengerSpongeClipping
                 cameraView = String.Format("North (\u03F4={0:f1}°)", cameraViewFromNorth);
             }
             else
-                cameraView = String.Format($"error {cameraViewFromNorth}");
+                cameraView = $"error {cameraViewFromNorth}";
 
             // A steep pitch is checked last so that it overrides the compass text. Phi ≥ 80 reads
             // as Down and phi ≤ -80 reads as Up.
