@@ -110,7 +110,7 @@ namespace MengerSpongeClipping
                                 settingsFileVersion = 4;
                             } else
                             {
-                                errorMsg = errorMsg = string.Format("Invalid settings file");
+                                errorMsg = "Invalid settings file";
                                 return false;
                             }
                         }
@@ -129,7 +129,7 @@ namespace MengerSpongeClipping
                 string md5 = HashUtil.GetHashString(hash);
                 if (!md5Hash.Equals(md5))
                 {
-                    errorMsg = string.Format("Md5 hash mismatch (file is corrupted)");
+                    errorMsg = "Md5 hash mismatch (file is corrupted)";
                     return false;
                 }
             }

@@ -39,11 +39,11 @@ namespace MengerSpongeClipping
             DiffuseMaterial text_material = new DiffuseMaterial();
             text_material.Brush = new VisualBrush(textBlock);
 
-            // Make the backgroondText label transparent
-            SolidColorBrush backgroundBlock = new SolidColorBrush(Colors.White);
-            backgroundBlock.Opacity = 0.3;
+            // Make the text label's background transparent
+            SolidColorBrush backgroundBrush = new SolidColorBrush(Colors.White);
+            backgroundBrush.Opacity = 0.3;
 
-            textBlock.Background = backgroundBlock;
+            textBlock.Background = backgroundBrush;
 
             // Calculate the corners of the text.
             double length = text.Length * height;
@@ -189,14 +189,8 @@ namespace MengerSpongeClipping
                 mesh.TextureCoordinates.Add(new Point(0, 0));
             }
 
-            // Make a model to display it.
-            ModelVisual3D model = new ModelVisual3D();
-
             // Make a GeometryModel3D using that VisualBrush to display the TextBlock.
-            model.Content = new GeometryModel3D(mesh, text_material);
-            // The ModelVisual3D only holds the content, and the GeometryModel3D itself is
-            // returned.
-            return model.Content;
+            return new GeometryModel3D(mesh, text_material);
         }
     }
 }
