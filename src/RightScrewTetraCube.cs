@@ -179,11 +179,11 @@ namespace MengerSpongeClipping
             
             // Add label text for every face of array to each axis
             int[] mapping = new int[] {0, 0, 0, // ABC, A is Bottom
-                                     1, 1, 1, 
-                                     2, 2, 2, 
-                                     3, 3, 3,
-                                     4, 4, 4, // EFJ, E is bottom
-                                     5, 5, 5};
+                                       1, 1, 1, 
+                                       2, 2, 2, 
+                                       3, 3, 3,
+                                       4, 4, 4, // EFJ, E is bottom
+                                       5, 5, 5};
             // index counts faces, so it also picks the letter: face 0 gives 'a' and face 11 gives
             // 'L'.
             int index = 0;
